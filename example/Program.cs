@@ -37,7 +37,7 @@ namespace Example
             }
             catch (ApiException e)
             {
-                Console.Error.WriteLine("ApiException " + e.ErrorCode + ": " + e.ErrorContent);
+                Console.Error.WriteLine("ApiException " + e.ErrorCode + ": " + (e.ErrorContent ?? e.Message));
                 return 1;
             }
         }

@@ -60,7 +60,7 @@ namespace CheckoutService
 
             var status = 200;
             JObject json = null;
-            var route = Route.Match(request.Url.AbsolutePath);
+            var route = Route.Match(request.RawUrl.Split('?')[0]);
             var payment = route.Groups[1].Value == "payments";
             if (request.HttpMethod != "POST" || !route.Success || (payment && route.Groups[2].Success))
                 status = 404;

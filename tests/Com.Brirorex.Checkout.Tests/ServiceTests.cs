@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using Com.Brirorex.Checkout.Api;
 using Com.Brirorex.Checkout.Client;
 using Com.Brirorex.Checkout.Model;
@@ -65,6 +67,15 @@ namespace Com.Brirorex.Checkout.Tests
             Assert.Matches(String.Format(Signed, "client-7"), request.Item3["Authorization"]);
         }
 
+        [Fact]
+        public void ConfirmPaymentWithoutIdempotentKeySendsNoKey()
+        {
+            var payment = new PaymentTokenApi("client-7", "SIGN").ConfirmPayment("client-7", "SIGN", null, PaymentOf("tok-1"));
+
+            Assert.Equal("200", payment.ResponseHeaders[0].ResponseCode);
+            Assert.Null(Assert.Single(seen).Item3["idempotent-request-key"]);
+        }
+
         [Theory]
         [InlineData(false, null, "/app/opco/v5/service/fundingaccounts/token")]
         [InlineData(true, "acct-9", "/app/opco/v5/service/fundingaccounts/acct-9/token")]
@@ -95,6 +106,27 @@ namespace Com.Brirorex.Checkout.Tests
             var request = Assert.Single(seen);
             Assert.Matches(String.Format(Signed, "api-key-3"), request.Item3["Authorization"]);
             Assert.Equal("shop-5", request.Item3["X-Shop"]);
+        }
+
+        [Fact]
+        public void FileParameterFromAStreamSendsItsBytes()
+        {
+            string body = null;
+            var uploadPrefix = "http://127.0.0.1:" + FreePort() + "/";
+            var upload = CheckoutServiceStub.Start(uploadPrefix, request => body = new StreamReader(request.InputStream).ReadToEnd());
+            try
+            {
+                var apiClient = new ApiClient("client-7", "SIGN") { RestClient = new RestClient(uploadPrefix) };
+                var files = new Dictionary<string, FileParameter> { { "receipt", apiClient.ParameterToFile("receipt", new MemoryStream(Encoding.UTF8.GetBytes("receipt bytes"))) } };
+                apiClient.CallApi("/upload", Method.Post, "POST", new Dictionary<string, string>(), null,
+                    new Dictionary<string, string>(), new Dictionary<string, string>(), files, new String[0], "idem-6");
+            }
+            finally
+            {
+                upload.Close();
+            }
+
+            Assert.Contains("receipt bytes", body);
         }
 
         [Fact]

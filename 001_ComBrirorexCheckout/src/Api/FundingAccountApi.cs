@@ -86,6 +86,9 @@ namespace Com.Brirorex.Checkout.Api
             // verify the required parameter 'confirmAddFundAcctRequest' is set
             if (confirmAddFundAcctRequest == null)
                 throw new ApiException(400, "Missing required parameter 'confirmAddFundAcctRequest' when calling ConfirmAddFundingAccount");
+            // verify the required parameter 'idAccount' is set for an update
+            if (isUpdateCall && String.IsNullOrEmpty(idAccount))
+                throw new ApiException(400, "Missing required parameter 'idAccount' when calling ConfirmAddFundingAccount");
 
             var path = "/fundingaccounts/token";
 
@@ -93,9 +96,8 @@ namespace Com.Brirorex.Checkout.Api
             // account apart from an updated one.
             if (isUpdateCall)
             {
-                // For an update, idAccount is placed into the path without any check or encoding,
-                // so a null value gives "/fundingaccounts//token".
-                path = "/fundingaccounts/" + idAccount + "/token";
+                // For an update, idAccount is escaped and placed into the path as one segment.
+                path = "/fundingaccounts/" + Uri.EscapeDataString(idAccount) + "/token";
             }
 
             // Neither path contains "{format}", so this replacement leaves them unchanged.

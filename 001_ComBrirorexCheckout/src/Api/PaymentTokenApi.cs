@@ -87,7 +87,7 @@ namespace Com.Brirorex.Checkout.Api
             if (clientId == null)
                 throw new ApiException(400, "Missing required parameter 'partnerId' when calling ConfirmPayment");
             // verify the required parameter 'token is set
-            if (confirmPaymentRequest.PaymentToken.Token == null)
+            if (confirmPaymentRequest.PaymentToken?.Token == null)
                 throw new ApiException(400, "Missing required parameter 'tokenId' when calling ConfirmPayment");
             // verify the required parameter 'digiSign is set
             if (digiSign == null)

@@ -105,14 +105,17 @@ namespace Com.Brirorex.Checkout.Api
             // verify the required parameter 'confirmAddFundAcctRequest' is set
             if (confirmAddFundAcctRequest == null)
                 throw new ApiException(400, "Missing required parameter 'confirmAddFundAcctRequest' when calling ConfirmAddFundingAccount");
+            // verify the required parameter 'idAccount' is set for an update
+            if (isUpdateCall && String.IsNullOrEmpty(idAccount))
+                throw new ApiException(400, "Missing required parameter 'idAccount' when calling ConfirmAddFundingAccount");
 
             var path = "";
             // An update targets the existing account by putting idAccount in the path, while a new
-            // account posts to the shared token path; idAccount is not checked, so a null value
-            // yields "/fundingaccounts//token".
+            // account posts to the shared token path; idAccount is escaped so that it stays one
+            // path segment.
             if (isUpdateCall)
             {
-                path= "/fundingaccounts/" + idAccount + "/token";
+                path= "/fundingaccounts/" + Uri.EscapeDataString(idAccount) + "/token";
             }
             else
             {

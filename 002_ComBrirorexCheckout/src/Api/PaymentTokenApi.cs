@@ -88,7 +88,7 @@ namespace Com.Brirorex.Checkout.Api
             if (clientId == null)
                 throw new ApiException(400, "Missing required parameter 'partnerId' when calling ConfirmPayment");
             // Verify the required parameter 'TokenId' is set
-            if (confirmPaymentRequest.PaymentToken.Token == null)
+            if (confirmPaymentRequest.PaymentToken?.Token == null)
                 throw new ApiException(400, "Missing required parameter 'tokenId' when calling ConfirmPayment");
             if (digiSign == null)
                 throw new ApiException(400, "Missing required parameter 'digiSign' when calling ConfirmPayment");

@@ -182,7 +182,9 @@ namespace Com.Brirorex.Checkout.Client
             headerParams["Authorization"] = "OPAY1-HMAC-SHA256 Credential=" + clientApiKey + ",Signature=" + hash;
             // The indexer overwrites any earlier value for these two keys, so a repeated call with
             // the same dictionary replaces them instead of throwing.
-            headerParams["idempotent-request-key"] = idempotentRequestKey;
+            // A null key is optional and sends no idempotent-request-key header.
+            if (idempotentRequestKey != null)
+                headerParams["idempotent-request-key"] = idempotentRequestKey;
             headerParams.Add("User-Agent", "co-dotnet-sdk-v5.4.1");
             Debug.WriteLine("Authorization header set");
 
@@ -205,11 +207,11 @@ namespace Com.Brirorex.Checkout.Client
                 request.AddParameter(queryParam.Key, queryParam.Value, ParameterType.QueryString);
             // add form parameter, if any
             foreach (var formParam in formParams)
-                request.AddParameter(formParam.Key, formParam.Value, ParameterType.QueryString);
+                request.AddParameter(formParam.Key, formParam.Value, ParameterType.GetOrPost);
 
             // add file parameter, if any
             foreach (var fileParam in fileParams)
-                request.AddFile(fileParam.Value.Name, fileParam.Value.FileName, fileParam.Value.ContentType);
+                request.AddFile(fileParam.Value.Name, fileParam.Value.GetFile, fileParam.Value.FileName, fileParam.Value.ContentType);
             if (postBody != null) // http body (model) parameter
                 request.AddBody(postBody,"application/json");
 
@@ -294,9 +296,9 @@ namespace Com.Brirorex.Checkout.Client
                 if (headers != null)
                 {
                     var regex = new Regex(@"Content-Disposition:.*filename=['""]?([^'""\s]+)['""]?$");
-                    var match = regex.Match(headers.ToString());
+                    var match = regex.Match("Content-Disposition: " + headers.Where(x => x.Name == "Content-Disposition").Select(x => x.Value).FirstOrDefault());
                     if (match.Success)
-                        fileName = tempFolderPath + match.Value.Replace("\"", "").Replace("'", "");
+                        fileName = tempFolderPath + Path.GetFileName(match.Groups[1].Value);
                 }
                 File.WriteAllText(fileName, content);
                 return new FileStream(fileName, FileMode.Open);
@@ -306,14 +308,14 @@ namespace Com.Brirorex.Checkout.Client
             Debug.WriteLine("Header is : " + headers?.ToString());
             Debug.WriteLine("response header json : " + JsonConvert.SerializeObject(headers));
 
-            if (type.Name.StartsWith("System.Nullable`1[[System.DateTime")) // return a datetime object
+            if (type.FullName.StartsWith("System.Nullable`1[[System.DateTime")) // return a datetime object
             {
                 return DateTime.Parse(content, null, System.Globalization.DateTimeStyles.RoundtripKind);
 
             }
-            // Strings and types whose Name starts with "System.Nullable" go through
+            // Strings and types whose FullName starts with "System.Nullable" go through
             // Convert.ChangeType, not through JSON.
-            if (type == typeof(String) || type.Name.StartsWith("System.Nullable")) // return primitive type
+            if (type == typeof(String) || type.FullName.StartsWith("System.Nullable")) // return primitive type
                 return ConvertType(content, type);
 
             // at this point, it must be a model (json)
@@ -365,9 +367,9 @@ namespace Com.Brirorex.Checkout.Client
                 if (headers != null)
                 {
                     var regex = new Regex(@"Content-Disposition:.*filename=['""]?([^'""\s]+)['""]?$");
-                    var match = regex.Match(headers.ToString());
+                    var match = regex.Match("Content-Disposition: " + headers.Where(x => x.Name == "Content-Disposition").Select(x => x.Value).FirstOrDefault());
                     if (match.Success)
-                        fileName = tempFolderPath + match.Value.Replace("\"", "").Replace("'", "");
+                        fileName = tempFolderPath + Path.GetFileName(match.Groups[1].Value);
                 }
                 File.WriteAllText(fileName, content);
                 return new FileStream(fileName, FileMode.Open);
@@ -377,12 +379,12 @@ namespace Com.Brirorex.Checkout.Client
             Debug.WriteLine("Header is : " + headers?.ToString());
             Debug.WriteLine("response header json : " + JsonConvert.SerializeObject(headers));
 
-            if (type.Name.StartsWith("System.Nullable`1[[System.DateTime")) // return a datetime object
+            if (type.FullName.StartsWith("System.Nullable`1[[System.DateTime")) // return a datetime object
             {
                 return DateTime.Parse(content, null, System.Globalization.DateTimeStyles.RoundtripKind);
 
             }
-            if (type == typeof(String) || type.Name.StartsWith("System.Nullable")) // return primitive type
+            if (type == typeof(String) || type.FullName.StartsWith("System.Nullable")) // return primitive type
                 return ConvertType(content, type);
 
             // at this point, it must be a model (json)
@@ -481,7 +483,7 @@ namespace Com.Brirorex.Checkout.Client
         {
             // Convert.ChangeType throws when the value cannot be converted, as with a null value
             // for a value type.
-            return Convert.ChangeType(source, dest);
+            return Convert.ChangeType(source, Nullable.GetUnderlyingType(dest) ?? dest);
         }
 
     }

@@ -116,7 +116,7 @@ namespace Com.Brirorex.Checkout.Client
         /// </summary>
         public static String ToDebugReport()
         {
-            // The API and package versions in this report are fixed text and are not read from
+            // The API version in this report is fixed text; the package version is read from
             // Version.
             String report = "C# SDK (Com.Brirorex.Checkout) Debug Report:\n";
             report += "    OS: " + System.Environment.OSVersion + "\n";
@@ -127,7 +127,7 @@ namespace Com.Brirorex.Checkout.Client
                     .Where(x => x.Name == "System.Core")
                     .First().Version.ToString() + "\n";
             report += "    Version of the API: 1.0.0\n";
-            report += "    SDK Package Version: 1.0.0\n";
+            report += "    SDK Package Version: " + Version + "\n";
 
             return report;
         }
