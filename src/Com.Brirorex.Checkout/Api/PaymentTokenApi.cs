@@ -126,23 +126,23 @@ namespace Com.Brirorex.Checkout.Api
             log.Debug("response is : " + response);
             // Headers are read before the null check below, so a null response would throw here
             // rather than reach the 500 branch.
-            log.Debug("response header json : " + JsonConvert.SerializeObject(((RestResponseBase)response).Headers));
-            if (((RestResponseBase)response) != null)
+            log.Debug("response header json : " + JsonConvert.SerializeObject(response.Headers));
+            if (response != null)
             {
-                log.Debug("response.StatusCode is " + ((RestResponseBase)response).StatusCode);
-                log.DebugFormat("Response content {0} and error message{1}", ((RestResponseBase)response).Content, ((RestResponseBase)response).ErrorMessage);
+                log.Debug("response.StatusCode is " + response.StatusCode);
+                log.DebugFormat("Response content {0} and error message{1}", response.Content, response.ErrorMessage);
                 // Any status of 400 or above is a service error; the body is passed on as the
                 // error content and the headers are kept for the caller.
-                if (((RestResponseBase)response).StatusCode >= HttpStatusCode.BadRequest)
+                if (response.StatusCode >= HttpStatusCode.BadRequest)
                 {
                     log.Debug("recieved error");
-                    throw new ApiException((int)((RestResponseBase)response).StatusCode, ((RestResponseBase)response).Content, ((RestResponseBase)response).Content, (IList<HeaderParameter>)((RestResponseBase)response).Headers);
+                    throw new ApiException((int)response.StatusCode, response.Content, response.Content, (IList<HeaderParameter>)response.Headers);
                 }
-                else if (((RestResponseBase)response).StatusCode == 0)
+                else if (response.StatusCode == 0)
                 {
                     // A status of 0 means no HTTP response arrived (for example a transport
                     // failure), so RestSharp's error message is reported instead of the body.
-                    throw new ApiException((int)((RestResponseBase)response).StatusCode, "Error calling ConfirmPayment: " + ((RestResponseBase)response).ErrorMessage, ((RestResponseBase)response).ErrorMessage);
+                    throw new ApiException((int)response.StatusCode, "Error calling ConfirmPayment: " + response.ErrorMessage, response.ErrorMessage);
                 }
             }
             else {
@@ -153,9 +153,9 @@ namespace Com.Brirorex.Checkout.Api
 
             // Reached only for statuses 1 to 399; the content is then deserialized as a Payment.
             log.Debug("Response content before return");
-            log.Debug(((RestResponseBase)response).Content);
+            log.Debug(response.Content);
             // return
-            return (Payment) ApiClient.Deserialize(((RestResponseBase)response).Content, typeof(Payment), (IList<HeaderParameter>)((RestResponseBase)response).Headers);
+            return (Payment) ApiClient.Deserialize(response.Content, typeof(Payment), (IList<HeaderParameter>)response.Headers);
         }   
     }
 }
