@@ -329,11 +329,11 @@ namespace Com.Brirorex.Checkout.Client
                 var resHeaders = new ResponseHeaders();
                 // headers must not be null here. Each name is matched exactly and with
                 // underscores; a missing header leaves its field null.
-                resHeaders.RequestTimestamp = (string)headers.Where(x => x.Name == "request_timestamp").Select(x => x.Value).FirstOrDefault();
-                resHeaders.RequestUuid = (string)headers.Where(x => x.Name == "request_uuid").Select(x => x.Value).FirstOrDefault();
+                resHeaders.RequestTimestamp = headers.Where(x => x.Name == "request_timestamp").Select(x => x.Value).FirstOrDefault();
+                resHeaders.RequestUuid = headers.Where(x => x.Name == "request_uuid").Select(x => x.Value).FirstOrDefault();
                 resHeaders.ClientKey= (string)headers.Where(x => x.Name == "client_key").Select(x => x.Value).FirstOrDefault();
-                resHeaders.ResponseCode = (string)headers.Where(x => x.Name == "response_code").Select(x => x.Value).FirstOrDefault();
-                resHeaders.IdempotentRequestKey = (string)headers.Where(x => x.Name == "idempotent_request_key").Select(x => x.Value).FirstOrDefault();
+                resHeaders.ResponseCode = headers.Where(x => x.Name == "response_code").Select(x => x.Value).FirstOrDefault();
+                resHeaders.IdempotentRequestKey = headers.Where(x => x.Name == "idempotent_request_key").Select(x => x.Value).FirstOrDefault();
                 List<ResponseHeaders> headersList = new List<ResponseHeaders>();
                 // The response headers are kept as a list holding a single entry.
                 headersList.Add(resHeaders);
@@ -395,11 +395,11 @@ namespace Com.Brirorex.Checkout.Client
                 // InvalidCastException, which the IOException catch does not wrap.
                 var result = (ConfirmFundAcctResponse)JsonConvert.DeserializeObject(content, type);
                 var resHeaders = new ResponseHeaders();
-                resHeaders.RequestTimestamp = (string)headers.Where(x => x.Name == "request_timestamp").Select(x => x.Value).FirstOrDefault();
-                resHeaders.RequestUuid = (string)headers.Where(x => x.Name == "request_uuid").Select(x => x.Value).FirstOrDefault();
-                resHeaders.ClientKey = (string)headers.Where(x => x.Name == "client_key").Select(x => x.Value).FirstOrDefault();
-                resHeaders.ResponseCode = (string)headers.Where(x => x.Name == "response_code").Select(x => x.Value).FirstOrDefault();
-                resHeaders.IdempotentRequestKey = (string)headers.Where(x => x.Name == "idempotent_request_key").Select(x => x.Value).FirstOrDefault();
+                resHeaders.RequestTimestamp = headers.Where(x => x.Name == "request_timestamp").Select(x => x.Value).FirstOrDefault();
+                resHeaders.RequestUuid = headers.Where(x => x.Name == "request_uuid").Select(x => x.Value).FirstOrDefault();
+                resHeaders.ClientKey = headers.Where(x => x.Name == "client_key").Select(x => x.Value).FirstOrDefault();
+                resHeaders.ResponseCode = headers.Where(x => x.Name == "response_code").Select(x => x.Value).FirstOrDefault();
+                resHeaders.IdempotentRequestKey = headers.Where(x => x.Name == "idempotent_request_key").Select(x => x.Value).FirstOrDefault();
                 List<ResponseHeaders> headersList = new List<ResponseHeaders>();
                 headersList.Add(resHeaders);
 
