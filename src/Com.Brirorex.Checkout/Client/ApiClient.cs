@@ -291,7 +291,7 @@ namespace Com.Brirorex.Checkout.Client
             // The caller owns the stream and must close it.
             if (type == typeof(Stream))
             {
-                var tempFolderPath = string.IsNullOrEmpty(Configuration.TempFolderPath) == true ? Path.GetTempPath() : Configuration.TempFolderPath;
+                var tempFolderPath = string.IsNullOrEmpty(Configuration.TempFolderPath) ? Path.GetTempPath() : Configuration.TempFolderPath;
                 var fileName = tempFolderPath + Guid.NewGuid().ToString();
                 if (headers != null)
                 {
@@ -362,7 +362,7 @@ namespace Com.Brirorex.Checkout.Client
 
             if (type == typeof(Stream))
             {
-                var tempFolderPath = string.IsNullOrEmpty(Configuration.TempFolderPath) == true ? Path.GetTempPath() : Configuration.TempFolderPath;
+                var tempFolderPath = string.IsNullOrEmpty(Configuration.TempFolderPath) ? Path.GetTempPath() : Configuration.TempFolderPath;
                 var fileName = tempFolderPath + Guid.NewGuid().ToString();
                 if (headers != null)
                 {
