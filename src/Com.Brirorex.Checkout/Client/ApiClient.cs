@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Com.Brirorex.Checkout.Util;
 using Com.Brirorex.Checkout.Model;
+using Com.Brirorex.Checkout.Constants;
 
 namespace Com.Brirorex.Checkout.Client
 {
@@ -61,28 +62,28 @@ namespace Com.Brirorex.Checkout.Client
             {
                 Debug.WriteLine("Received the live mode values as : " + liveMode);
 
-                if (liveMode.Equals("true", StringComparison.OrdinalIgnoreCase))
+                if (liveMode.Equals(ApiConstants.LIVE_MODE_TRUE, StringComparison.OrdinalIgnoreCase))
                 {
                     Debug.WriteLine("live mode is true, setting basepath as production url");
                     basePath = "https://api.checkout.example/app/v5/service";
 
                 }
-                else if (liveMode.Equals("false", StringComparison.OrdinalIgnoreCase))
+                else if (liveMode.Equals(ApiConstants.LIVE_MODE_FALSE, StringComparison.OrdinalIgnoreCase))
                 {
                     Debug.WriteLine("live mode is false, setting basepath as sandbox url");
                     basePath = "https://sandbox.checkout.example/app/v5/service";
                 }
-                else if (liveMode.Equals("devitg", StringComparison.OrdinalIgnoreCase))
+                else if (liveMode.Equals(ApiConstants.LIVE_MODE_DEVITG, StringComparison.OrdinalIgnoreCase))
                 {
                     Debug.WriteLine("live mode is devitg, setting basepath as devitg url");
                     basePath = "https://devitg.checkout.example/app/v5/service";
                 }
-                else if (liveMode.Equals("qa", StringComparison.OrdinalIgnoreCase))
+                else if (liveMode.Equals(ApiConstants.LIVE_MODE_QA, StringComparison.OrdinalIgnoreCase))
                 {
                     Debug.WriteLine("live mode is qa, setting basepath as qa url");
                     basePath = "https://qa.checkout.example/app/v5/service";
                 }
-                else if (liveMode.Equals("prodfix", StringComparison.OrdinalIgnoreCase))
+                else if (liveMode.Equals(ApiConstants.LIVE_MODE_PRODFIX, StringComparison.OrdinalIgnoreCase))
                 {
                     Debug.WriteLine("live mode is qa, setting basepath as qa url");
                     basePath = "https://prodfix.checkout.example/app/v5/service";
@@ -179,13 +180,13 @@ namespace Com.Brirorex.Checkout.Client
             // The hash covers the full URL, method, query, headers and body as they stand here, so
             // anything added to headerParams after this line is sent but not signed.
             var hash = AuthenticationUtil.ComputeHMACSHA256Hash(BasePath + path, methodType, queryParams, headerParams, postBody, signatureKey);
-            headerParams["Authorization"] = "OPAY1-HMAC-SHA256 Credential=" + clientApiKey + ",Signature=" + hash;
+            headerParams["Authorization"] = ApiConstants.OPAY1_AUTHORIZATION_SCHEME + " Credential=" + clientApiKey + ",Signature=" + hash;
             // The indexer overwrites any earlier value for these two keys, so a repeated call with
             // the same dictionary replaces them instead of throwing.
             // A null key is optional and sends no idempotent-request-key header.
             if (idempotentRequestKey != null)
                 headerParams["idempotent-request-key"] = idempotentRequestKey;
-            headerParams.Add("User-Agent", "co-dotnet-sdk-v5.4.1");
+            headerParams.Add("User-Agent", ApiConstants.USER_AGENT);
             Debug.WriteLine("Authorization header set");
 
             UpdateParamsForAuth(queryParams, headerParams, authSettings);
