@@ -26,7 +26,7 @@ namespace Com.Brirorex.Checkout.Constants
         // User Agent Details
         public const string USER_AGENT = "co-dotnet-sdk-v5.4.1";
 
-        //Live Mode Constand Values
+        //Live Mode Constant Values
         public const string LIVE_MODE_TRUE = "true";
         /// <summary>
         /// Each live-mode value selects one of the environment addresses below.
