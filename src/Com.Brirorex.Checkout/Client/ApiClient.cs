@@ -332,7 +332,7 @@ namespace Com.Brirorex.Checkout.Client
                 // underscores; a missing header leaves its field null.
                 resHeaders.RequestTimestamp = headers.Where(x => x.Name == "request_timestamp").Select(x => x.Value).FirstOrDefault();
                 resHeaders.RequestUuid = headers.Where(x => x.Name == "request_uuid").Select(x => x.Value).FirstOrDefault();
-                resHeaders.ClientKey= (string)headers.Where(x => x.Name == "client_key").Select(x => x.Value).FirstOrDefault();
+                resHeaders.ClientKey= headers.Where(x => x.Name == "client_key").Select(x => x.Value).FirstOrDefault();
                 resHeaders.ResponseCode = headers.Where(x => x.Name == "response_code").Select(x => x.Value).FirstOrDefault();
                 resHeaders.IdempotentRequestKey = headers.Where(x => x.Name == "idempotent_request_key").Select(x => x.Value).FirstOrDefault();
                 List<ResponseHeaders> headersList = new List<ResponseHeaders>();
